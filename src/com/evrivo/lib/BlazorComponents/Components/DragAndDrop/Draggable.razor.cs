@@ -1,0 +1,48 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+
+namespace com.evrivo.lib.BlazorComponents.Components.DragAndDrop;
+
+public class Draggable<T> : ComponentBase
+{
+	[Parameter]
+	public RenderFragment? ChildContent { get; set; }
+
+	[Parameter]
+	public bool Enabled { get; set; } = true;
+
+	[Parameter]
+	public string Zone { get; set; }
+
+	[Parameter]
+	public T Data { get; set; }
+
+	[Inject]
+	private DragAndDropService DragAndDropService { get; set; }
+
+	[Parameter]
+	public string Style { get; set; }
+
+	[Parameter]
+	public string Class { get; set; }
+
+	private void OnDragStart()
+	{
+		if (!Enabled)
+			return;
+
+		DragAndDropService.StartDrag(Data, Zone);
+	}
+
+    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    {
+        __builder.OpenElement(0, "div");
+        __builder.AddAttribute(1, "draggable", this.Enabled ? "true" : "false");
+        __builder.AddAttribute<DragEventArgs>(2, "ondragstart", EventCallback.Factory.Create<DragEventArgs>((object) this, new Action(this.OnDragStart)));
+        __builder.AddAttribute(3, "style", this.Style + " " + (this.Enabled ? "cursor: grab;" : ""));
+        __builder.AddAttribute(4, "class", this.Class);
+        __builder.AddContent(5, this.ChildContent);
+        __builder.CloseElement();
+    }
+}

@@ -1,0 +1,42 @@
+using Com.Evrivo.Lib.DateTimeUtils.Models;
+using Hydra.Http;
+using Hydra.Http.Extents;
+
+namespace com.evrivo.lib.BlazorComponents.Components.Planning;
+
+public static class PlanningHelper
+{
+    private static Dictionary<int, IEnumerable<DateTime>> _joursFeries = new Dictionary<int, IEnumerable<DateTime>>();
+
+    public static async Task<bool> IsJourFerie(DateTime dtDate)
+    {
+        IEnumerable<DateTime> joursFeriesAnne;
+        if(!PlanningHelper._joursFeries.TryGetValue(dtDate.Year, out joursFeriesAnne))
+        {
+            RequestBuilder request = RequestBuilder.Create()
+                .SetUrl($"https://calendrier.api.gouv.fr/jours-feries/metropole/{dtDate.Year}.json");
+            var response = await HttpClientExtent.SendAsync(new HttpClient(), request.Build(), default);
+            if(!response.IsSuccessStatusCode)
+            {
+                throw new JourFerieException(await response.ReadContentAsString());
+            }
+            var data = await response.ReadJsonContent<Dictionary<DateTime, string>>();
+            joursFeriesAnne = PlanningHelper._joursFeries[dtDate.Year] = data.Keys;
+        }
+
+        return joursFeriesAnne.Contains(dtDate.Date);
+    }
+}
+
+public class JourFerieException : Exception
+{
+    public JourFerieException()
+    {
+
+    }
+
+    public JourFerieException(string message)
+         : base(message)
+    {
+    }
+}
