@@ -1,0 +1,5 @@
+namespace com.evrivo.lib.BlazorComponents.Components.Inputs;
+
+public interface IToggleInput
+{
+}
