@@ -9,10 +9,10 @@ public abstract class AContextMenu : ComponentBase
     protected AContextMenu _contextMenu { get; set; }
 
     [Parameter]
-    public string VOffset { get; set; }
+    public string VOffset { get; set; } = "0px";
 
     [Parameter]
-    public string HOffset { get; set; }
+    public string HOffset { get; set; } = "0px";
 
     [Parameter]
     public ETrigger Trigger { get; set; } = ETrigger.RightClick;

@@ -136,7 +136,7 @@ public class ContextMenu : AContextMenu
         if (!this.CloseTrigger.Contains(ECloseTrigger.ContextMouseOut)) return;
         var dimensionPos = new Pos(_dimensions.X, _dimensions.Y);
         var dimensionPosMax = new Pos(_dimensions.X + _dimensions.Width, _dimensions.Y + _dimensions.Height);
-        var mousePos = new Pos(args.PageX, args.PageY);
+        var mousePos = new Pos(args.ClientX, args.ClientY);
 
         if (mousePos.AboveOrEqual(dimensionPos) && mousePos.UnderOrEqual(dimensionPosMax)) return;
 
@@ -155,7 +155,7 @@ public class ContextMenu : AContextMenu
         this._dimensions = await ContextMenuService.GetBoundingClientRect(ContextId);
 
         var dimensions = new Pos(_dimensions.X, _dimensions.Y);
-        var mousePos = new Pos(args.PageX, args.PageY);
+        var mousePos = new Pos(args.ClientX, args.ClientY);
         var menuPos = await GetMenuPos(mousePos, dimensions);
 
         var vertical = GetCssVertialOrientation(menuPos);

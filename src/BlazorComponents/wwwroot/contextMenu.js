@@ -1,0 +1,3 @@
+export function getBoundingClientRect(elementId) {
+  return document.getElementById(elementId).getBoundingClientRect();
+}
