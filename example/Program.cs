@@ -1,4 +1,5 @@
 using com.evrivo.lib.BlazorComponents;
+using com.evrivo.lib.BlazorComponents.Components.Planning;
 using com.evrivo.lib.BlazorComponents.Extensions;
 using com.evrivo.lib.BlazorComponents.JsInterop;
 using Example;
@@ -10,5 +11,6 @@ builder.RootComponents.Add<App>("#app");
 builder.Services.RegisterBlazorComponentsService();
 builder.Services.AddScoped<IDomHelper, DomHelper>();
 builder.Services.AddScoped<ExampleJsInterop>();
+PlanningHelper.JoursFeriesUrl = builder.Configuration["JoursFeriesUrl"];
 
 await builder.Build().RunAsync();

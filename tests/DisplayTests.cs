@@ -20,16 +20,16 @@ public class DisplayTests : BunitContext
   }
 
   [Fact]
-  public void FakeProgressBarStartsFinishesAndResets()
+  public async Task FakeProgressBarStartsFinishesAndResets()
   {
     var cut = Render<FakeProgressBar>(p => p.Add(c => c.FakeDuration, 10));
     string style() => cut.Find(".inner-bar").GetAttribute("style");
 
-    cut.InvokeAsync(() => cut.Instance.Start());
+    await cut.InvokeAsync(() => cut.Instance.Start());
     Assert.Equal("width: 99%; transition-duration: 10s;", style());
-    cut.InvokeAsync(() => cut.Instance.Finished());
+    await cut.InvokeAsync(() => cut.Instance.Finished());
     Assert.Equal("width: 100%; transition-duration: 100ms;", style());
-    cut.InvokeAsync(() => cut.Instance.Reset());
+    await cut.InvokeAsync(() => cut.Instance.Reset());
     Assert.Equal("width: 0%; transition-duration: 10s; transition-duration: 0s; width: 0;", style());
   }
 

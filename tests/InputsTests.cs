@@ -1,6 +1,7 @@
 using Bunit;
 using com.evrivo.lib.BlazorComponents.Components.Inputs;
 using com.evrivo.lib.BlazorComponents.Models.ComponentDatas;
+using Microsoft.AspNetCore.Components.Web;
 using Xunit;
 
 namespace com.evrivo.lib.BlazorComponents.Tests;
@@ -155,13 +156,13 @@ public class InputsTests : BunitContext
   }
 
   [Fact]
-  public void EmailInputChecksItsFieldsThenSendsTheEmail()
+  public async Task EmailInputChecksItsFieldsThenSendsTheEmail()
   {
     EmailComponentData sent = null;
     var cut = Render<EmailInput>(p => p.Add(c => c.OnClickAsync, e => { sent = e; return Task.CompletedTask; }));
-    var send = () => cut.Find(".text-button").Click();
+    Task send() => cut.Find(".text-button").ClickAsync(new MouseEventArgs());
 
-    send();
+    await send();
     Assert.Null(sent);
     Assert.Equal(new[] { "Le champ destinataire est vide", "Le champ objet est vide", "Le champ message est vide" },
       cut.FindAll(".email-error").Select(e => e.TextContent));
@@ -169,18 +170,18 @@ public class InputsTests : BunitContext
     cut.FindAll("input")[0].Change("a@b.fr; pas-une-adresse");
     cut.FindAll("input")[1].Change("Objet");
     cut.Find("textarea").Change("Bonjour");
-    send();
+    await send();
     Assert.Null(sent);
     Assert.StartsWith("Un email n'est pas correct", cut.FindAll(".email-error")[0].TextContent);
 
     cut.FindAll("input")[0].Change("a@b.fr;c.d@e-f.com");
-    send();
+    await send();
     Assert.Equal(new[] { "a@b.fr", "c.d@e-f.com" }, sent.EmailAddresses);
     Assert.Equal("Objet", sent.Object);
     Assert.Equal("Bonjour", sent.Message);
     Assert.All(cut.FindAll(".email-error"), e => Assert.Equal("", e.TextContent));
 
-    cut.InvokeAsync(() => cut.Instance.Clear());
+    await cut.InvokeAsync(() => cut.Instance.Clear());
     Assert.All(cut.FindAll("input"), i => Assert.Null(i.GetAttribute("value")));
   }
 }

@@ -194,7 +194,7 @@ public class Planning: ComponentBase
 
     private async Task GenerateCasePlanning()
     {
-        this._baseCasePlanning = new List<CasePlanning>();
+        List<CasePlanning> casePlannings = new List<CasePlanning>();
         TimeSpan duree;
         switch(this.Unite)
         {
@@ -213,13 +213,14 @@ public class Planning: ComponentBase
         for(DateTime i = this.DateDebut, _datefin = this.DateFin; i <= this.DateFin; i = _datefin)
         {
             _datefin = i.Add(duree);
-            this._baseCasePlanning.Add(await CasePlanning.Init(i, _datefin));
+            casePlannings.Add(await CasePlanning.Init(i, _datefin));
         }
+        this._baseCasePlanning = casePlannings;
     }
 
     private async Task GenerateRowPlanning()
     {
-        this._rowPlanning = new List<RowPlanning>();
+        List<RowPlanning> rowPlannings = new List<RowPlanning>();
         int index = 0;
         foreach(object item in this.Datas)
         {
@@ -257,8 +258,9 @@ public class Planning: ComponentBase
                     casePlanning.ElementPlannings.Add(new ElementPlanning() { Name = name });
                 }
             }
-            this._rowPlanning.Add(row);
+            rowPlannings.Add(row);
         }
+        this._rowPlanning = rowPlannings;
     }
 
     private void DaysInMonth(DateTime dateDebut, DateTime dateFin)

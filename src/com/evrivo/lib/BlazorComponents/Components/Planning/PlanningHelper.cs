@@ -8,13 +8,15 @@ public static class PlanningHelper
 {
     private static Dictionary<int, IEnumerable<DateTime>> _joursFeries = new Dictionary<int, IEnumerable<DateTime>>();
 
+    public static string JoursFeriesUrl { get; set; } = "https://calendrier.api.gouv.fr";
+
     public static async Task<bool> IsJourFerie(DateTime dtDate)
     {
         IEnumerable<DateTime> joursFeriesAnne;
         if(!PlanningHelper._joursFeries.TryGetValue(dtDate.Year, out joursFeriesAnne))
         {
             RequestBuilder request = RequestBuilder.Create()
-                .SetUrl($"https://calendrier.api.gouv.fr/jours-feries/metropole/{dtDate.Year}.json");
+                .SetUrl($"{PlanningHelper.JoursFeriesUrl}/jours-feries/metropole/{dtDate.Year}.json");
             var response = await HttpClientExtent.SendAsync(new HttpClient(), request.Build(), default);
             if(!response.IsSuccessStatusCode)
             {
