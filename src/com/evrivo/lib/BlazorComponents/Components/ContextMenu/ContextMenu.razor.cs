@@ -199,15 +199,15 @@ public class ContextMenu : AContextMenu
         return HorizontalOrientation switch
         {
             //@NOTE: position relative to the right of the screen, with the menu on the left
-            HOrientation.West => $"left: auto; right: calc(100vw - {menu.X:.}px + {VOffset});",
+            HOrientation.West => $"left: auto; right: calc(100vw - {menu.X:0}px + {HOffset});",
 
             //@NOTE: position relative to the left of the screen, with the menu on the right
-            HOrientation.East => $"left: calc({menu.X:.}px + {VOffset}); right: auto;",
+            HOrientation.East => $"left: calc({menu.X:0}px + {HOffset}); right: auto;",
 
             //@NOTE: position relative to the right of the screen, with the menu on center
-            HOrientation.Center => $"left: auto; right: calc(100vw - {menu.X:.}px + {VOffset});",
+            HOrientation.Center => $"left: auto; right: calc(100vw - {menu.X:0}px + {HOffset});",
 
-            HOrientation.None => $"left: calc({menu.X:.}px + {VOffset});",
+            HOrientation.None => $"left: calc({menu.X:0}px + {HOffset});",
 
             _ => throw new ArgumentOutOfRangeException()
         };
@@ -217,9 +217,9 @@ public class ContextMenu : AContextMenu
     {
         return VertialOrientation switch
         {
-            VOrientation.North => $"top: auto; bottom: calc(100vh - {menu.Y:.}px + {HOffset});",
-            VOrientation.South => $"top: calc({menu.Y:.}px + {HOffset}); bottom: auto;",
-            VOrientation.Center => $"top: auto; bottom: calc(100vh - {menu.Y:.}px + {HOffset});",
+            VOrientation.North => $"top: auto; bottom: calc(100vh - {menu.Y:0}px + {VOffset});",
+            VOrientation.South => $"top: calc({menu.Y:0}px + {VOffset}); bottom: auto;",
+            VOrientation.Center => $"top: auto; bottom: calc(100vh - {menu.Y:0}px + {VOffset});",
             VOrientation.None => "",
 
             _ => throw new ArgumentOutOfRangeException()
