@@ -1,6 +1,7 @@
 using Bunit;
 using com.evrivo.lib.BlazorComponents.Components.Inputs;
 using com.evrivo.lib.BlazorComponents.Models.ComponentDatas;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Xunit;
 
@@ -47,8 +48,8 @@ public class InputsTests : BunitContext
     Assert.Equal(1234, value);
     cut.Find("input").Input("");
     Assert.Null(value);
-    cut.Find("input").Change("abc");
-    Assert.Equal(0, value);
+    cut.Find("input").Change("2.5");
+    Assert.Null(value);
   }
 
   [Fact]
@@ -110,18 +111,23 @@ public class InputsTests : BunitContext
   }
 
   [Fact]
-  public void SelectInputGivesTheChosenTypedValue()
+  public async Task SelectInputGivesTheChosenTypedValueBeforeItsChangeHandlerEnds()
   {
+    var handler = new TaskCompletionSource();
     string value = null;
     var items = new[] { new SelectInput<string>.SelectInputItem { Affichage = "Un", Value = "a" }, new() { Affichage = "Deux", Value = "b" } };
     var cut = Render<SelectInput<string>>(p => p
       .Add(c => c.Datas, items)
       .Add(c => c.Value, "b")
-      .Add(c => c.ValueChanged, v => value = v));
+      .Add(c => c.ValueChanged, v => value = v)
+      .Add(c => c.OnChangeAsync, () => handler.Task));
 
     Assert.True(cut.FindAll("option")[1].HasAttribute("selected"));
-    cut.Find("select").Change(cut.FindAll("option")[0].GetAttribute("value"));
+    var change = cut.Find("select").ChangeAsync(new ChangeEventArgs { Value = cut.FindAll("option")[0].GetAttribute("value") });
     Assert.Equal("a", value);
+    Assert.False(change.IsCompleted);
+    handler.SetResult();
+    await change;
   }
 
   [Fact]

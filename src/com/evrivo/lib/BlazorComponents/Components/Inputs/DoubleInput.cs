@@ -33,8 +33,7 @@ public class DoubleInput : AComponentBase<double?>
         {
             v = v.Replace(",", ".");
             double o = 0.0;
-            double.TryParse(v, NumberStyles.Float, CultureInfo.GetCultureInfo("en-US"), out o);
-            this.BoundValue = o;
+            this.BoundValue = double.TryParse(v, NumberStyles.Float, CultureInfo.GetCultureInfo("en-US"), out o) ? o : null;
         }
 
         this.OnChange?.Invoke();

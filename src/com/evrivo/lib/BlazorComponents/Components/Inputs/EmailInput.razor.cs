@@ -106,7 +106,7 @@ public class EmailInput : ComponentBase
             return;
         }
 
-        IEnumerable<string> listEmail = Destinataires!.Split(";");
+        IEnumerable<string> listEmail = Destinataires!.Split(";", StringSplitOptions.TrimEntries);
 
         EmailComponentData email = new EmailComponentData() { EmailAddresses = listEmail, Object = Object, Message = Message };
 
@@ -136,7 +136,7 @@ public class EmailInput : ComponentBase
         else
         {
             Regex regexEmail = new Regex(@"^((([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+); *)*)(([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+))$");
-            Destinataires = Destinataires.Replace("/\n/g","");
+            Destinataires = Destinataires.Replace("\n", "");
 
             if (!regexEmail.Match(Destinataires).Success)
             {

@@ -34,9 +34,7 @@ public class IntInput : AComponentBase<int?>
         else
         {
             int parsed = 0;
-            int.TryParse(val, NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out parsed);
-            
-            BoundValue = parsed;
+            BoundValue = int.TryParse(val, NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out parsed) ? parsed : null;
         }
 
         OnChange?.Invoke();
@@ -55,8 +53,7 @@ public class IntInput : AComponentBase<int?>
         else
         {
             int parsed = 0;
-            int.TryParse(val, out parsed);
-            BoundValue = parsed;
+            BoundValue = int.TryParse(val, out parsed) ? parsed : null;
         }
 
         OnInput?.Invoke();

@@ -34,9 +34,7 @@ public class LongInput : AComponentBase<long?>
         else
         {
             long parsed = 0;
-            long.TryParse(val, NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out parsed);
-
-            BoundValue = parsed;
+            BoundValue = long.TryParse(val, NumberStyles.Number, CultureInfo.GetCultureInfo("en-US"), out parsed) ? parsed : null;
         }
 
         OnChange?.Invoke();
@@ -55,8 +53,7 @@ public class LongInput : AComponentBase<long?>
         else
         {
             long parsed = 0;
-            long.TryParse(val, out parsed);
-            BoundValue = parsed;
+            BoundValue = long.TryParse(val, out parsed) ? parsed : null;
         }
 
         OnInput?.Invoke();

@@ -92,7 +92,7 @@ public class SelectInput<TValue> : ComponentBase
         builder.CloseElement();
     }
 
-    private async void selectChanged(ChangeEventArgs args)
+    private async Task selectChanged(ChangeEventArgs args)
     {
         Value = JsonConvert.DeserializeObject<TValue>(args.Value?.ToString() ?? "{}");
         await ValueChanged.InvokeAsync(Value);
