@@ -65,7 +65,7 @@ public class PlanningTests : BunitContext, IClassFixture<HolidayListener>
         new Tache("Analyse", new DateTime(2026, 4, 29), new DateTime(2026, 5, 4), "green"),
         new Tache("Recette", new DateTime(2026, 5, 13), new DateTime(2026, 5, 20), "red")
       })
-      .Add(c => c.Bulles, new List<string> { "bulle A", "bulle R" })
+      .Add(c => c.Bulles, new List<string> { "bulle A" })
       .Add(c => c.NamePropriete, "Nom")
       .Add(c => c.DateDebutPropriete, "Debut")
       .Add(c => c.DateFinPropriete, "Fin")
@@ -81,8 +81,9 @@ public class PlanningTests : BunitContext, IClassFixture<HolidayListener>
     var analyse = cut.FindAll(".planning-body-row")[0];
     Assert.Equal(new[] { 0, 1, 2 }, analyse.QuerySelectorAll("td.planning-body-row-case")
       .Select((td, i) => (td, i)).Where(c => c.td.QuerySelector(".planning-body-element") != null).Select(c => c.i));
+    Assert.Equal("bulle A", analyse.QuerySelector(".planning-body-element").GetAttribute("title"));
     var element = cut.FindAll(".planning-body-row")[1].QuerySelector(".planning-body-element");
-    Assert.Equal("bulle R", element.GetAttribute("title"));
+    Assert.Null(element.GetAttribute("title"));
     Assert.Equal("background-color:red", element.GetAttribute("style"));
     element.Click();
     Assert.Equal("Recette", edited);

@@ -94,7 +94,7 @@ public class Planning: ComponentBase
             DateTime day = casePlanning.DateDebut;
             string caseStyle;
             string caseClass;
-            if(day.Month == now.Month && day.Day == now.Day)
+            if(day.Date == now.Date)
             {
                 caseStyle = "background-color: rgba(255,220,40,.2);";
                 caseClass = "planning-header-case-now";
@@ -166,7 +166,7 @@ public class Planning: ComponentBase
                 DateTime now = DateTime.Now;
                 builder.OpenElement(43, "td");
                 builder.AddAttribute(44, "class", "planning-body-row-case");
-                if(day.Month == now.Month && day.Day == now.Day)
+                if(day.Date == now.Date)
                 {
                     builder.AddAttribute(45, "style", "background-color: rgba(255,220,40,.2);");
                 }
@@ -229,7 +229,7 @@ public class Planning: ComponentBase
             string color = type.GetProperty("Color").GetValue(item).ToString();
             DateTime datedebut = (DateTime)type.GetProperty(this.DateDebutPropriete).GetValue(item);
             DateTime datefin = (DateTime)type.GetProperty(this.DateFinPropriete).GetValue(item);
-            string bulle = this.Bulles.ElementAt(index);
+            string bulle = this.Bulles.ElementAtOrDefault(index);
 
             if(index < this.Bulles.Count())
             {

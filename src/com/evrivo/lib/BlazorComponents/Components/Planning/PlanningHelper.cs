@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using Com.Evrivo.Lib.DateTimeUtils.Models;
 using Hydra.Http;
 using Hydra.Http.Extents;
@@ -6,7 +7,9 @@ namespace com.evrivo.lib.BlazorComponents.Components.Planning;
 
 public static class PlanningHelper
 {
-    private static Dictionary<int, IEnumerable<DateTime>> _joursFeries = new Dictionary<int, IEnumerable<DateTime>>();
+    private static ConcurrentDictionary<int, IEnumerable<DateTime>> _joursFeries = new ConcurrentDictionary<int, IEnumerable<DateTime>>();
+
+    private static readonly HttpClient _httpClient = new HttpClient();
 
     public static string JoursFeriesUrl { get; set; } = "https://calendrier.api.gouv.fr";
 
@@ -17,7 +20,7 @@ public static class PlanningHelper
         {
             RequestBuilder request = RequestBuilder.Create()
                 .SetUrl($"{PlanningHelper.JoursFeriesUrl}/jours-feries/metropole/{dtDate.Year}.json");
-            var response = await HttpClientExtent.SendAsync(new HttpClient(), request.Build(), default);
+            using var response = await HttpClientExtent.SendAsync(PlanningHelper._httpClient, request.Build(), default);
             if(!response.IsSuccessStatusCode)
             {
                 throw new JourFerieException(await response.ReadContentAsString());
