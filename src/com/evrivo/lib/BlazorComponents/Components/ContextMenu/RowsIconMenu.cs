@@ -19,7 +19,7 @@ namespace com.evrivo.lib.BlazorComponents.Components.ContextMenu
 		[Parameter]
 		public List<RowsIconMenuContent> Content { get; set; } = new List<RowsIconMenuContent>();
 
-		private RowsIconMenuRow _row { set => _rows.Add(value); }
+		private RowsIconMenuRow _row { set { _rows.RemoveAll(r => r.Content.Id == value.Content.Id || !Content.Contains(r.Content)); _rows.Add(value); } }
 		private List<RowsIconMenuRow> _rows = new List<RowsIconMenuRow>();
 
 		private async Task HideAll(string Id = "")

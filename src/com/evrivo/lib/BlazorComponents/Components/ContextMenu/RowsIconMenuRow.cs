@@ -17,7 +17,7 @@ namespace com.evrivo.lib.BlazorComponents.Components.ContextMenu
 		public EventCallback OnShow { get; set; }
 
 		private ContextMenu _contextMenu;
-		private RowsIconMenuRow _row { set => _rows.Add(value); }
+		private RowsIconMenuRow _row { set { _rows.RemoveAll(r => r.Content.Id == value.Content.Id || !Content.SubContent.Contains(r.Content)); _rows.Add(value); } }
 		private List<RowsIconMenuRow> _rows = new List<RowsIconMenuRow>();
 
 		private async Task HideAll(string Id = "")

@@ -26,8 +26,11 @@ public class DropTarget<T> : ComponentBase
 
 	private void OnDrop()
 	{
-		if (Drop is not null && DragAndDropService.Accepts(Zone))
+		if (Drop is not null && DragAndDropService.Accepts(Zone) && DragAndDropService.Data != null)
+		{
 			Drop((T)DragAndDropService.Data);
+			DragAndDropService.ClearData();
+		}
 	}
 
     protected override void BuildRenderTree(RenderTreeBuilder __builder)
