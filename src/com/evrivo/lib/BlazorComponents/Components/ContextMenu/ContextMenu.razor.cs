@@ -226,20 +226,20 @@ public class ContextMenu : AContextMenu
         };
     }
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "id", this.ContextId);
-        __builder.AddAttribute(2, "ondblclick", EventCallback.Factory.Create<MouseEventArgs>((object) this, this.Trigger == ETrigger.DbClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : (Func<MouseEventArgs, Task>) (_ => Task.CompletedTask)));
-        __builder.AddAttribute(3, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>((object) this, this.Trigger == ETrigger.Over ? new Func<MouseEventArgs, Task>(this.OnTrigger) : (Func<MouseEventArgs, Task>) (_ => Task.CompletedTask)));
-        __builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object) this, this.Trigger == ETrigger.LeftClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : (Func<MouseEventArgs, Task>) (_ => Task.CompletedTask)));
-        __builder.AddAttribute(5, "oncontextmenu", EventCallback.Factory.Create<MouseEventArgs>((object) this, this.Trigger == ETrigger.RightClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : (Func<MouseEventArgs, Task>) (_ => Task.CompletedTask)));
-        __builder.AddEventPreventDefaultAttribute(6, "oncontextmenu", this.Trigger == ETrigger.RightClick);
-        __builder.AddAttribute(7, "onmouseleave", EventCallback.Factory.Create<MouseEventArgs>((object) this, this.CloseTrigger.Contains(ECloseTrigger.ContextMouseOut) ? new Func<MouseEventArgs, Task>(this.OnContextMouseOut) : (Func<MouseEventArgs, Task>) (_ => Task.CompletedTask)));
-        __builder.AddAttribute(8, "onwheel", EventCallback.Factory.Create<WheelEventArgs>((object) this, new Func<WheelEventArgs, Task>(this.OnWheel)));
-        __builder.AddAttribute(9, "class", this.Class);
-        __builder.AddAttribute(10, "style", "height: fit-content; width: fit-content; " + this.Style);
-        __builder.AddContent(11, this.Context);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "id", this.ContextId);
+        builder.AddAttribute(2, "ondblclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.Trigger == ETrigger.DbClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : _ => Task.CompletedTask));
+        builder.AddAttribute(3, "onmouseenter", EventCallback.Factory.Create<MouseEventArgs>(this, this.Trigger == ETrigger.Over ? new Func<MouseEventArgs, Task>(this.OnTrigger) : _ => Task.CompletedTask));
+        builder.AddAttribute(4, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, this.Trigger == ETrigger.LeftClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : _ => Task.CompletedTask));
+        builder.AddAttribute(5, "oncontextmenu", EventCallback.Factory.Create<MouseEventArgs>(this, this.Trigger == ETrigger.RightClick ? new Func<MouseEventArgs, Task>(this.OnTrigger) : _ => Task.CompletedTask));
+        builder.AddEventPreventDefaultAttribute(6, "oncontextmenu", this.Trigger == ETrigger.RightClick);
+        builder.AddAttribute(7, "onmouseleave", EventCallback.Factory.Create<MouseEventArgs>(this, this.CloseTrigger.Contains(ECloseTrigger.ContextMouseOut) ? new Func<MouseEventArgs, Task>(this.OnContextMouseOut) : _ => Task.CompletedTask));
+        builder.AddAttribute(8, "onwheel", EventCallback.Factory.Create<WheelEventArgs>(this, new Func<WheelEventArgs, Task>(this.OnWheel)));
+        builder.AddAttribute(9, "class", this.Class);
+        builder.AddAttribute(10, "style", "height: fit-content; width: fit-content; " + this.Style);
+        builder.AddContent(11, this.Context);
+        builder.CloseElement();
     }
 }

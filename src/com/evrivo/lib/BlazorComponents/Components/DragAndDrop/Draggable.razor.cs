@@ -35,14 +35,14 @@ public class Draggable<T> : ComponentBase
 		DragAndDropService.StartDrag(Data, Zone);
 	}
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "draggable", this.Enabled ? "true" : "false");
-        __builder.AddAttribute<DragEventArgs>(2, "ondragstart", EventCallback.Factory.Create<DragEventArgs>((object) this, new Action(this.OnDragStart)));
-        __builder.AddAttribute(3, "style", this.Style + " " + (this.Enabled ? "cursor: grab;" : ""));
-        __builder.AddAttribute(4, "class", this.Class);
-        __builder.AddContent(5, this.ChildContent);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "draggable", this.Enabled ? "true" : "false");
+        builder.AddAttribute<DragEventArgs>(2, "ondragstart", EventCallback.Factory.Create<DragEventArgs>(this, new Action(this.OnDragStart)));
+        builder.AddAttribute(3, "style", this.Style + " " + (this.Enabled ? "cursor: grab;" : ""));
+        builder.AddAttribute(4, "class", this.Class);
+        builder.AddContent(5, this.ChildContent);
+        builder.CloseElement();
     }
 }

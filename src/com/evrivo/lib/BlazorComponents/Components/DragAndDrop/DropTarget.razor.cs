@@ -33,14 +33,14 @@ public class DropTarget<T> : ComponentBase
 		}
 	}
 
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "ondragover", "event.preventDefault()");
-        __builder.AddAttribute<DragEventArgs>(2, "ondrop", EventCallback.Factory.Create<DragEventArgs>((object) this, new Action(this.OnDrop)));
-        __builder.AddAttribute(3, "style", this.Style);
-        __builder.AddAttribute(4, "class", this.Class);
-        __builder.AddContent(5, this.ChildContent);
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "ondragover", "event.preventDefault()");
+        builder.AddAttribute<DragEventArgs>(2, "ondrop", EventCallback.Factory.Create<DragEventArgs>(this, new Action(this.OnDrop)));
+        builder.AddAttribute(3, "style", this.Style);
+        builder.AddAttribute(4, "class", this.Class);
+        builder.AddContent(5, this.ChildContent);
+        builder.CloseElement();
     }
 }

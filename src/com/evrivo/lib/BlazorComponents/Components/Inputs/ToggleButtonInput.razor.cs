@@ -6,25 +6,25 @@ namespace com.evrivo.lib.BlazorComponents.Components.Inputs;
 
 public class ToggleButtonInput : AComponentBase<bool>, IToggleInput
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         if (this.BoundValue)
         {
-            __builder.OpenElement(0, "div");
-            __builder.AddAttribute(1, "class", "toggle-button-container toggle-enabled " + this.Class + " " + (this.ReadOnly ? "toggle-button-container-readonly" : ""));
-            __builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object) this, new Func<Task>(this.OnClick)));
-            __builder.AddAttribute(3, "b-xrse1eawyi");
-            __builder.AddMarkupContent(4, "\n        Activé\n    ");
-            __builder.CloseElement();
+            builder.OpenElement(0, "div");
+            builder.AddAttribute(1, "class", "toggle-button-container toggle-enabled " + this.Class + " " + (this.ReadOnly ? "toggle-button-container-readonly" : ""));
+            builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(this.OnClick)));
+            builder.AddAttribute(3, "b-xrse1eawyi");
+            builder.AddMarkupContent(4, "\n        Activé\n    ");
+            builder.CloseElement();
         }
         else
         {
-            __builder.OpenElement(5, "div");
-            __builder.AddAttribute(6, "class", "toggle-button-container toggle-disabled " + this.Class + " " + (this.ReadOnly ? "toggle-button-container-readonly" : ""));
-            __builder.AddAttribute<MouseEventArgs>(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object) this, new Func<Task>(this.OnClick)));
-            __builder.AddAttribute(8, "b-xrse1eawyi");
-            __builder.AddMarkupContent(9, "\n        Désactivé\n    ");
-            __builder.CloseElement();
+            builder.OpenElement(5, "div");
+            builder.AddAttribute(6, "class", "toggle-button-container toggle-disabled " + this.Class + " " + (this.ReadOnly ? "toggle-button-container-readonly" : ""));
+            builder.AddAttribute<MouseEventArgs>(7, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(this.OnClick)));
+            builder.AddAttribute(8, "b-xrse1eawyi");
+            builder.AddMarkupContent(9, "\n        Désactivé\n    ");
+            builder.CloseElement();
         }
     }
 

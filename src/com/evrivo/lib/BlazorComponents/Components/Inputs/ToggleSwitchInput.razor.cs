@@ -6,18 +6,18 @@ namespace com.evrivo.lib.BlazorComponents.Components.Inputs;
 
 public class ToggleSwitchInput : AComponentBase<bool>, IToggleInput
 {
-    protected override void BuildRenderTree(RenderTreeBuilder __builder)
+    protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        __builder.OpenElement(0, "div");
-        __builder.AddAttribute(1, "class", "toggle-switch-container " + (this.BoundValue ? "toggle-enabled" : "toggle-disabled") + " " + this.Class + " " + (this.ReadOnly ? "toggle-switch-container-readonly" : ""));
-        __builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>((object) this, new Func<Task>(this.OnClick)));
-        __builder.AddAttribute(3, "b-xvzfvs4o4y");
-        __builder.OpenElement(4, "div");
-        __builder.AddAttribute(5, "class", "toggle-switch-baloon " + (this.BoundValue ? "baloonf" : "baloonb"));
-        __builder.AddAttribute(6, "b-xvzfvs4o4y");
-        __builder.CloseElement();
-        __builder.AddMarkupContent(7, "\n    <div class=\"toggle-switch-btn\" b-xvzfvs4o4y></div>");
-        __builder.CloseElement();
+        builder.OpenElement(0, "div");
+        builder.AddAttribute(1, "class", "toggle-switch-container " + (this.BoundValue ? "toggle-enabled" : "toggle-disabled") + " " + this.Class + " " + (this.ReadOnly ? "toggle-switch-container-readonly" : ""));
+        builder.AddAttribute<MouseEventArgs>(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(this.OnClick)));
+        builder.AddAttribute(3, "b-xvzfvs4o4y");
+        builder.OpenElement(4, "div");
+        builder.AddAttribute(5, "class", "toggle-switch-baloon " + (this.BoundValue ? "baloonf" : "baloonb"));
+        builder.AddAttribute(6, "b-xvzfvs4o4y");
+        builder.CloseElement();
+        builder.AddMarkupContent(7, "\n    <div class=\"toggle-switch-btn\" b-xvzfvs4o4y></div>");
+        builder.CloseElement();
     }
 
     private async Task OnClick()
