@@ -11,7 +11,7 @@ using Microsoft.JSInterop;
 
 namespace com.evrivo.lib.BlazorComponents.JsInterop;
 
-public class DomHelper : IAsyncDisposable, com.evrivo.lib.BlazorComponents.JsInterop.IDomHelper
+public class DomHelper : IAsyncDisposable, IDomHelper
 {
   private readonly Lazy<Task<IJSObjectReference>> moduleTask;
 

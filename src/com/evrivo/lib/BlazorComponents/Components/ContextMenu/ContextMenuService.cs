@@ -16,11 +16,11 @@ public class ContextMenuService : IContextMenuService
                     "./_content/" + this.GetType().Assembly.GetName().Name + "/contextMenu.js").AsTask());
     }
 
-    public async Task<global::com.evrivo.lib.BlazorComponents.Components.ContextMenu.ContextMenu.BoundingClientRect> GetBoundingClientRect(
+    public async Task<ContextMenu.BoundingClientRect> GetBoundingClientRect(
         string elementId)
     {
         var module = await this._moduleTask.Value;
-        return await module.InvokeAsync<global::com.evrivo.lib.BlazorComponents.Components.ContextMenu.ContextMenu.BoundingClientRect>("getBoundingClientRect",
+        return await module.InvokeAsync<ContextMenu.BoundingClientRect>("getBoundingClientRect",
             new object?[] { elementId });
     }
 }
