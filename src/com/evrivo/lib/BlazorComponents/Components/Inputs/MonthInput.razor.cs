@@ -46,7 +46,7 @@ public class MonthInput : ComponentBase
         set
         {
             _year = value;
-            SetValut();
+            SetValue();
         }
     }
 
@@ -59,11 +59,11 @@ public class MonthInput : ComponentBase
         set
         {
             _month = value;
-            SetValut();
+            SetValue();
         }
     }
 
-    private void SetValut()
+    private void SetValue()
     {
         Value = new DateTime(_year, _month, 1);
     }

@@ -67,11 +67,11 @@ public class TelephoneInput : AComponentBase<string?>
 
                 if (value != Value) BoundValue = value;
             }
-            catch (FormatException expetion)
+            catch (FormatException exception)
             {
-                if(OnException is not null) OnException(expetion);
+                if(OnException is not null) OnException(exception);
 
-                if (OnExceptionAsync is not null) await OnExceptionAsync(expetion);
+                if (OnExceptionAsync is not null) await OnExceptionAsync(exception);
                 return;
             }
         }
@@ -81,6 +81,6 @@ public class TelephoneInput : AComponentBase<string?>
         }
     }
 
-    public delegate void OnExceptionMethod(FormatException expetion);
-    public delegate Task OnExceptionMethodAsync(FormatException expetion);
+    public delegate void OnExceptionMethod(FormatException exception);
+    public delegate Task OnExceptionMethodAsync(FormatException exception);
 }

@@ -266,29 +266,29 @@ public class Planning: ComponentBase
     private void DaysInMonth(DateTime dateDebut, DateTime dateFin)
     {
         this._daysInMonth = new List<int>();
-        DateTime tempMysteryDay = dateDebut;
+        DateTime tempDay = dateDebut;
 
-        while(tempMysteryDay.Year <= dateFin.Year)
+        while(tempDay.Year <= dateFin.Year)
         {
-            int tmpMaxValue = (tempMysteryDay.Year == dateFin.Year) ? dateFin.Month : 12;
+            int tmpMaxValue = (tempDay.Year == dateFin.Year) ? dateFin.Month : 12;
 
-            while(tempMysteryDay.Month <= tmpMaxValue)
+            while(tempDay.Month <= tmpMaxValue)
             {
                 int count = 0;
-                int tempMonth = tempMysteryDay.Month;
-                while(tempMysteryDay.Month == tempMonth && tempMysteryDay.Date <= dateFin.Date)
+                int tempMonth = tempDay.Month;
+                while(tempDay.Month == tempMonth && tempDay.Date <= dateFin.Date)
                 {
                     count++;
-                    tempMysteryDay = tempMysteryDay.AddDays(1);
+                    tempDay = tempDay.AddDays(1);
                 }
                 this._daysInMonth.Add(count);
-                if(tempMysteryDay.Month > tempMonth || tempMysteryDay.Date > dateFin.Date)
+                if(tempDay.Month > tempMonth || tempDay.Date > dateFin.Date)
                 {
                     break;
                 }
             }
 
-            if(tempMysteryDay.Date > dateFin.Date)
+            if(tempDay.Date > dateFin.Date)
             {
                 break;
             }

@@ -15,8 +15,8 @@ public static class PlanningHelper
 
     public static async Task<bool> IsJourFerie(DateTime dtDate)
     {
-        IEnumerable<DateTime> joursFeriesAnne;
-        if(!PlanningHelper._joursFeries.TryGetValue(dtDate.Year, out joursFeriesAnne))
+        IEnumerable<DateTime> joursFeriesAnnee;
+        if(!PlanningHelper._joursFeries.TryGetValue(dtDate.Year, out joursFeriesAnnee))
         {
             RequestBuilder request = RequestBuilder.Create()
                 .SetUrl($"{PlanningHelper.JoursFeriesUrl}/jours-feries/metropole/{dtDate.Year}.json");
@@ -26,10 +26,10 @@ public static class PlanningHelper
                 throw new JourFerieException(await response.ReadContentAsString());
             }
             var data = await response.ReadJsonContent<Dictionary<DateTime, string>>();
-            joursFeriesAnne = PlanningHelper._joursFeries[dtDate.Year] = data.Keys;
+            joursFeriesAnnee = PlanningHelper._joursFeries[dtDate.Year] = data.Keys;
         }
 
-        return joursFeriesAnne.Contains(dtDate.Date);
+        return joursFeriesAnnee.Contains(dtDate.Date);
     }
 }
 
