@@ -106,9 +106,8 @@ public class MonthInput : ComponentBase
         }
         set
         {
-            var val = value;
-            _year = val.Year;
-            _month = val.Month;
+            _year = value.Year;
+            _month = value.Month;
         }
     }
 
